@@ -6,6 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// One test a job of the game, then the rules that the jobs rest on: each loads the example's scene
 /// and plays it through the example's commands. The engine stand-in is static, so the tests of this
