@@ -51,7 +51,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        static IEnumerable<Collider2D> Active() =>
+        static List<Collider2D> Active() =>
             Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
@@ -71,7 +71,7 @@ namespace UnityEngine
         internal static void Step()
         {
             var now = new HashSet<(Collider2D, Collider2D)>();
-            List<Collider2D> all = Active().ToList();
+            List<Collider2D> all = Active();
             foreach (Collider2D a in all)
                 foreach (Collider2D b in all)
                 {
@@ -101,7 +101,7 @@ namespace UnityEngine
             if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);
             foreach (GameObject g in targets)
                 if (g && g.activeInHierarchy)
-                    foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList()) Host.Send(m, message, other);
+                    foreach (MonoBehaviour m in Host.Scripts(g)) Host.Send(m, message, other);
         }
     }
 }
