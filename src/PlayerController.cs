@@ -263,8 +263,7 @@ public class PlayerController : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        // Set on every trigger and never cleared, so FixedUpdate acts on Pioche or Take at any
-        // later time against the last ObjectTrig.
+        // Set on every trigger; FixedUpdate acts on Pioche or Take only while ObjectTrig is set.
         trig = true;
         
         if (other.tag == "Clef")
@@ -338,15 +337,21 @@ public class PlayerController : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D other)
     {
-        trig = true;
+        // Leaving the wall or bed to act on clears it, so a later pickaxe or wood card waits for
+        // the next one touched.
+        if (other.gameObject == ObjectTrig)
+        {
+            trig = false;
+            ObjectTrig = null;
+        }
     }
 
     void FixedUpdate()
     {
-        if (trig)
+        if (trig && ObjectTrig != null)
         {
             // Breaking a wall uses whichever object was touched last with a Bois or Mur Cassable
-            // tag; if none was touched, ObjectTrig is null.
+            // tag, while it is still touched; with none, the card waits.
             if (PiocheActivate)
             {
                 Debug.Log("EXPLOSE TA MERE");

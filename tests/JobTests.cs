@@ -283,6 +283,20 @@ public class JobTests
     }
 
     [Fact]
+    public void PickaxeAwayFromAWallBreaksNothing()
+    {
+        PlayCards("Droite*2", "Gauche", "Pioches");
+        Play("wait 4.5");
+        Assert.NotNull(Find("MurCassable"));
+        TextWriter error = Console.Error;
+        var printed = new StringWriter();
+        Console.SetError(printed);
+        try { PlayCards("Droite", "Pioches"); Play("wait 2.5"); }
+        finally { Console.SetError(error); }
+        Assert.DoesNotContain("Exception", printed.ToString());
+    }
+
+    [Fact]
     public void ReloadPutsEverythingBack()
     {
         PlayCards(ToTheBed);
