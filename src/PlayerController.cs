@@ -278,17 +278,17 @@ public class PlayerController : MonoBehaviour
 
                 InventaireNbObject += 1;
             
-                GameObject TestObject = Instantiate(ClefPrefab, Inventaire.GetComponent<RectTransform>().anchoredPosition, Quaternion.identity);
-                TestObject.transform.SetParent(Inventaire.transform, false);
-                TestObject.transform.SetSiblingIndex(0);
-                TestObject.transform.localPosition = Vector3.zero;
+                GameObject InventoryIcon = Instantiate(ClefPrefab, Inventaire.GetComponent<RectTransform>().anchoredPosition, Quaternion.identity);
+                InventoryIcon.transform.SetParent(Inventaire.transform, false);
+                InventoryIcon.transform.SetSiblingIndex(0);
+                InventoryIcon.transform.localPosition = Vector3.zero;
 
                 // A short pop: the icon grows to 225 in 0.1 s and then settles to 200 in 0.05 s.
                 DOTween.Sequence()
-                    .Append(TestObject.transform.DOScale(new Vector3(225f,225f,225f), .1f))
-                    .Append(TestObject.transform.DOScale(new Vector3(200f,200f,200f), .05f));
+                    .Append(InventoryIcon.transform.DOScale(new Vector3(225f,225f,225f), .1f))
+                    .Append(InventoryIcon.transform.DOScale(new Vector3(200f,200f,200f), .05f));
 
-                ObjectInInventory = TestObject;
+                ObjectInInventory = InventoryIcon;
             }
             else
             {
@@ -364,8 +364,8 @@ public class PlayerController : MonoBehaviour
             {
                 Take = false;
                 // The taken object is swapped for a broken bed, which is kept in RemplaceObjet.
-                GameObject boisTest = Instantiate(LitCassé, ObjectTrig.transform.position, Quaternion.identity);
-                RemplaceObjet.Add(boisTest);
+                GameObject brokenBed = Instantiate(LitCassé, ObjectTrig.transform.position, Quaternion.identity);
+                RemplaceObjet.Add(brokenBed);
                 ObjectTrig.SetActive(false);
                 
                 if (Inventaire.transform.childCount < 2)
@@ -374,17 +374,17 @@ public class PlayerController : MonoBehaviour
 
                     InventaireNbObject += 1;
             
-                    GameObject TestObject = Instantiate(BoisPrefab, Inventaire.GetComponent<RectTransform>().anchoredPosition, Quaternion.identity);
-                    TestObject.transform.SetParent(Inventaire.transform, false);
-                    TestObject.transform.SetSiblingIndex(0);
-                    TestObject.transform.localPosition = Vector3.zero;
+                    GameObject InventoryIcon = Instantiate(BoisPrefab, Inventaire.GetComponent<RectTransform>().anchoredPosition, Quaternion.identity);
+                    InventoryIcon.transform.SetParent(Inventaire.transform, false);
+                    InventoryIcon.transform.SetSiblingIndex(0);
+                    InventoryIcon.transform.localPosition = Vector3.zero;
 
                     // Same pop as for the key, but at a smaller scale of 2 down to 1.75.
                     DOTween.Sequence()
-                        .Append(TestObject.transform.DOScale(new Vector3(2f,2f,2f), .1f))
-                        .Append(TestObject.transform.DOScale(new Vector3(1.75f,1.75f,1.75f), .05f));
+                        .Append(InventoryIcon.transform.DOScale(new Vector3(2f,2f,2f), .1f))
+                        .Append(InventoryIcon.transform.DOScale(new Vector3(1.75f,1.75f,1.75f), .05f));
 
-                    ObjectInInventory = TestObject;
+                    ObjectInInventory = InventoryIcon;
                 }
                 else
                 {
