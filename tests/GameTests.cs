@@ -9,11 +9,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of the game, then the rules that the jobs rest on: each loads the example's scene
-/// and plays it through the example's commands. The engine stand-in is static, so the tests of this
-/// one class run one at a time.
+/// One test for each thing the game does, then the rules that those rest on: each loads the
+/// example's scene and plays it through the example's commands. The engine stand-in is static, so
+/// the tests of this one class run one at a time.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     const string IntroFR = "Mission : prends la clef et du bois, puis sors par la porte sans te faire voir.";
 
